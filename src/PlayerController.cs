@@ -45,7 +45,7 @@ public class PlayerController : MonoBehaviour
         // frame.
         if(Lifes <= 0)
         {
-            Life3.SetActive(false);
+            Life1.SetActive(false);
             GameOver();
         }
         if(Lifes == 2)

@@ -31,7 +31,7 @@ public class TextureSheet : MonoBehaviour
         index = (int)(Time.time * fps);
         index %= uvTileY * uvTileX;
 
-        size = new Vector2(1 / (float)uvTileY, 1 / (float)uvTileX);
+        size = new Vector2(1 / (float)uvTileX, 1 / (float)uvTileY);
         int uIndex = index % uvTileX;
         int vIndex = index / uvTileX;
 
