@@ -12,7 +12,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-    public const float Frame = 0.02f;
+    const float Frame = 0.02f;
 
     public static void Main()
     {
