@@ -62,7 +62,7 @@ public class MenuController : MonoBehaviour
         FadePanel.color = ColorWithAlpha;
 
         timer -= Time.deltaTime;
-        if (Input.GetAxisRaw("Horizontal") > 0 && timer <= 0)
+        if (Input.GetAxisRaw("Horizontal") > 0 && timer <= 0 && !sceneChanging)
         {
             index++;
             // The 0.2 s cooldown limits a held stick to about five moves per second.
@@ -75,7 +75,7 @@ public class MenuController : MonoBehaviour
 
             }
         }
-        else if (Input.GetAxisRaw("Horizontal") < 0 && timer <= 0)
+        else if (Input.GetAxisRaw("Horizontal") < 0 && timer <= 0 && !sceneChanging)
         {
             index--;
             timer = CD;

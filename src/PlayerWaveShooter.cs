@@ -79,39 +79,42 @@ public class PlayerWaveShooter : MonoBehaviour
         // A colour shot needs the heat lock open and the per-shot cooldown expired.
         if (Input.GetKeyDown(KeyCode.Joystick1Button1) && canShoot && !shootCD)
         {
-            red = true;
             color = Color.red;
             colorName = "Red";
             TurretSlider.value += 30;
             shootCD = true;
             shootCooldown = ShootCooldown;
             WaveFire(color, 1);
+            red = true;
         }
         else if (Input.GetKeyDown(KeyCode.JoystickButton2) && canShoot && !shootCD)
         {
-            blue = true;
             color = Color.cyan;
             colorName = "Blue";
             TurretSlider.value += 30;
             shootCD = true;
             shootCooldown = ShootCooldown;
             WaveFire(color,1);
+            blue = true;
         }
         else if (Input.GetKeyDown(KeyCode.JoystickButton3) && canShoot && !shootCD)
         {
-            yellow = true;
             color = Color.yellow;
             colorName = "Yellow";
             TurretSlider.value += 30;
             shootCD = true;
             shootCooldown = ShootCooldown;
             WaveFire(color, 1);
+            yellow = true;
         }
 
         
         if (Input.GetKeyDown(KeyCode.JoystickButton4))
             if (yellow || red || blue)
             {
+                // The flags are set after WaveFire's reset, so they keep the last colour shot.
+                color = red ? Color.red : blue ? Color.cyan : Color.yellow;
+                colorName = red ? "Red" : blue ? "Blue" : "Yellow";
                 WaveFire( color, 1);
             }
         

@@ -82,6 +82,11 @@ public class ArenaTests
         Assert.Equal(Color.red, ring.WaveColor);
         Assert.InRange(shooter.TurretSlider.value, 29, 30);
 
+        // Button 4 fires the last colour shot again.
+        Input.Press(4);
+        Scenes.Run(0.02f);
+        Assert.Equal(2, Engine.Objects.Count(o => o.GetComponent<WaveTest>()?.ColorName == "Red"));
+
         // The shot empties the pulse bar, which fills at ChargeSpeed 20 and fires in 5 s.
         Scenes.Run(5.1f);
         Assert.Equal("White", GameObject.FindGameObjectWithTag("Wave").GetComponent<WaveTest>().ColorName);
