@@ -48,11 +48,11 @@ public class PlayerController : MonoBehaviour
             Life1.SetActive(false);
             GameOver();
         }
-        if(Lifes == 2)
+        if(Lifes <= 2)
         {
             Life3.SetActive(false);
         }
-        if(Lifes == 1)
+        if(Lifes <= 1)
         {
             Life2.SetActive(false);
         }

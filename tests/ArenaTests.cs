@@ -59,6 +59,14 @@ public class ArenaTests
         Assert.Equal(3, Find<PlayerController>().Lifes);
         Assert.Equal(0, PlayerController.Score);
         Assert.Equal(1, Time.timeScale);
+
+        // Two enemies in one frame take two lives and hide both icons.
+        var retried = Find<PlayerController>();
+        Spawn(0, retried.transform.position);
+        Spawn(1, retried.transform.position);
+        Scenes.Run(0.04f);
+        Assert.Equal(1, retried.Lifes);
+        Assert.False(retried.Life3.activeSelf || retried.Life2.activeSelf);
     }
 
     [Fact]
