@@ -56,12 +56,12 @@ public class ArenaTests
         Input.Press(0);
         Scenes.Run(0.04f);
         Assert.Equal(1, Engine.SceneIndex);
-        Assert.Equal(3, Find<PlayerController>().Lifes);
+        var retried = Find<PlayerController>();
+        Assert.Equal(3, retried.Lifes);
         Assert.Equal(0, PlayerController.Score);
         Assert.Equal(1, Time.timeScale);
 
         // Two enemies in one frame take two lives and hide both icons.
-        var retried = Find<PlayerController>();
         Spawn(0, retried.transform.position);
         Spawn(1, retried.transform.position);
         Scenes.Run(0.04f);
