@@ -77,7 +77,7 @@ public class EnemyController : MonoBehaviour
     }
     private void DestroyEffects()
     {
-        var explosionParticle = Instantiate(ExplosionPF, transform.position, Quaternion.identity);
+        Instantiate(ExplosionPF, transform.position, Quaternion.identity);
         // Every DestroyEffects call adds 10, including the one after hitting the player.
         PlayerController.Score += 10;
         Destroy(gameObject);

@@ -146,7 +146,7 @@ public class EnemySpawner : MonoBehaviour
         Debug.Log(lastDoorOpen);
 
         int randomEnemy = Random.Range(0, EnemyPrefabs.Length);
-        var enemyToSpawn = Instantiate(EnemyPrefabs[randomEnemy], ActiveSpawnPoints[randomSpawn].transform.position, Quaternion.identity);
+        Instantiate(EnemyPrefabs[randomEnemy], ActiveSpawnPoints[randomSpawn].transform.position, Quaternion.identity);
 
     }
 
